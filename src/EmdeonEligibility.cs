@@ -26,6 +26,7 @@ namespace EmdeonEligibility2
 		private const string EMDEON_UPLOAD_FILENAME_XML_TAG = "FileName";
 		private const string EMDEON_NEW_PASSWORD_XML_TAG = "NewPassword";
 		private const string EMDEON_BATCH_REALTIME_XML_TAG = "TransmitMode";
+		private const string EMDEON_URL_XML_TAG = "Url";
 		private const string EMDEON_ERROR_FILE = "c:\\norrimex\\ecs\\WebEcsError.ccs";
 		private const string EMDEON_ERROR_ENTRY = "ErrorEntry";
 		private const string EMDEON_ERROR_TYPE = "ErrorType";
@@ -520,7 +521,7 @@ namespace EmdeonEligibility2
 				}
 			}
 
-			// Default URL, may be changed by the RunMode setting
+			// Default URL, may be changed by the RunMode or Url setting
 			sURL = "https://its.emdeon.com/ITS/itsws.asmx";
 
 			// Find login and password in ECS script
@@ -559,6 +560,11 @@ namespace EmdeonEligibility2
 						{
 							sURL = "https://its.emdeon.com/ITS/itsws.asmx";
 						}
+					}
+					if (reader.Name == EMDEON_URL_XML_TAG)
+					{
+						reader.Read();
+						sURL = reader.ReadString();
 					}
 					if (reader.Name == EMDEON_UPLOAD_FILENAME_XML_TAG)
 					{
