@@ -335,9 +335,7 @@ namespace EmdeonEligibility2
 							WriteActivityFile(
 								"Request Failed");
 
-							// sResponse is never reset, so each failure's log and error entry also
-							// carries the reply text of every earlier failure in this run.
-							sResponse += RetVal.Response;
+							sResponse = RetVal.Response;
 							WriteCaptureFile(
 								sResponse, 0);
 
@@ -493,7 +491,7 @@ namespace EmdeonEligibility2
 		{
 			StreamWriter swDone = new StreamWriter(ECS_DONE_FILE);
 			swDone.Write("Done");
-	
+			swDone.Close();
 		}
 		#endregion
 	
@@ -603,6 +601,7 @@ namespace EmdeonEligibility2
 		{
 			// The whole run takes place inside the constructor.
 			EmdeonEligibility app = new EmdeonEligibility();
+			WriteDoneFile();
 		}
 
 		#region QueryProxy

@@ -44,6 +44,7 @@ namespace EmdeonEligibility2.Tests
 				Assert.Empty(Directory.GetFiles(folder.Upload));
 				Assert.Contains("for Account 12345", folder.Read("WebEcsCapture.ccs"));
 				Assert.Contains("Finished Successfully", folder.Read("WebEcsActivity.ccs"));
+				Assert.Equal("Done", folder.Read("webecsdone.ccs"));
 			}
 		}
 
@@ -73,15 +74,20 @@ namespace EmdeonEligibility2.Tests
 			{
 				folder.Script(ItsService.LOGIN, ItsService.PASSWORD, service.Url);
 				folder.Queue("first.dat", "ABC not a request");
+				folder.Queue("second.dat", "XYZ not a request");
 				folder.Queue("good.dat", Request("REF1"));
 
 				folder.Run(null);
 
 				Assert.Contains("Request Failed", folder.Read("WebEcsCapture.ccs"));
-				XElement error = Assert.Single(folder.Errors());
-				Assert.Equal("103", error.Element("ErrorType").Value);
-				Assert.Contains("'ABC'", error.Element("ErrorMessage").Value);
+				List<XElement> errors = folder.Errors();
+				Assert.Equal(2, errors.Count);
+				Assert.Equal("103", errors[1].Element("ErrorType").Value);
+				// The second entry holds its own reply only, whichever file was sent first.
+				string sSecond = errors[1].Element("ErrorMessage").Value;
+				Assert.NotEqual(sSecond.Contains("'ABC'"), sSecond.Contains("'XYZ'"));
 				Assert.True(File.Exists(Path.Combine(folder.Upload, "first.dat")));
+				Assert.True(File.Exists(Path.Combine(folder.Upload, "second.dat")));
 				Assert.Equal(new string[] { Path.Combine(folder.Download, "good.dat") }, Directory.GetFiles(folder.Download));
 			}
 		}
