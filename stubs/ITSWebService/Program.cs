@@ -5,7 +5,6 @@
 namespace ITSWebService
 {
 	using System;
-	using System.IO;
 	using System.Net;
 	using System.Text;
 	using System.Xml;
