@@ -270,10 +270,21 @@ namespace EmdeonEligibility2
 						}
 
 						// "X12" is passed as the input format. The request travels as base64 text.
-						RetVal = ITSWS01.SendRequest(
-							sUserID, sPassword, 
-							"X12", 
-							sRequest);
+						// A thrown exception is logged, the file stays queued and the next file is sent.
+						try
+						{
+							RetVal = ITSWS01.SendRequest(
+								sUserID, sPassword, 
+								"X12", 
+								sRequest);
+						}
+						catch(Exception sex)
+						{
+							WriteExceptionError(
+								"Send Request Exception: ",sex);
+							iFileCounter++;
+							continue;
+						}
 
 						iRetValue = RetVal.ErrorCode;
 
@@ -594,6 +605,7 @@ namespace EmdeonEligibility2
 					}
 				}
 			}
+			reader.Close();
 		}
 
 		[STAThread]

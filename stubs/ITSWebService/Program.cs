@@ -16,6 +16,8 @@ namespace ITSWebService
 		private const int LOGIN_REFUSED = 101;
 		private const int FORMAT_REFUSED = 102;
 		private const int NOT_X12 = 103;
+		// Like the service's host, it refuses a request longer than 4 MB without reading it.
+		private const long MAX_REQUEST_LENGTH = 4096 * 1024;
 
 		private static string sLogin;
 		private static string sPassword;
@@ -49,6 +51,10 @@ namespace ITSWebService
 
 		private static void Answer(HttpListenerContext context)
 		{
+			if(context.Request.ContentLength64 > MAX_REQUEST_LENGTH)
+			{
+				throw new InvalidOperationException("Maximum request length exceeded");
+			}
 			XmlDocument request = new XmlDocument();
 			request.Load(context.Request.InputStream);
 			XmlNamespaceManager names = new XmlNamespaceManager(request.NameTable);

@@ -2,6 +2,7 @@ namespace EmdeonEligibility2.Tests
 {
 	using System.Collections.Generic;
 	using System.IO;
+	using System.Text;
 	using System.Xml.Linq;
 	using Xunit;
 
@@ -44,6 +45,25 @@ namespace EmdeonEligibility2.Tests
 				Assert.Empty(Directory.GetFiles(folder.Upload));
 				Assert.Contains("for Account 12345", folder.Read("WebEcsCapture.ccs"));
 				Assert.Contains("Finished Successfully", folder.Read("WebEcsActivity.ccs"));
+				Assert.Equal("Done", folder.Read("webecsdone.ccs"));
+			}
+		}
+
+		[Fact]
+		public void RequestTheServiceFailsOnStaysQueuedAndTheOthersGoOn()
+		{
+			using(WorkingFolder folder = new WorkingFolder())
+			{
+				folder.Script(ItsService.LOGIN, ItsService.PASSWORD, service.Url);
+				// Longer than the service takes, so sending it throws.
+				folder.Queue("big.dat", new StringBuilder().Insert(0, Request("REF1"), 20000).ToString());
+				folder.Queue("good.dat", Request("REF2"));
+
+				folder.Run(null);
+
+				Assert.True(File.Exists(Path.Combine(folder.Upload, "big.dat")));
+				Assert.True(File.Exists(Path.Combine(folder.Download, "good.dat")));
+				Assert.Contains("Send Request Exception", folder.Errors()[1].Element("ErrorMessage").Value);
 				Assert.Equal("Done", folder.Read("webecsdone.ccs"));
 			}
 		}
