@@ -278,10 +278,10 @@ namespace EmdeonEligibility2
 								"X12", 
 								sRequest);
 						}
-						catch(Exception sex)
+						catch(Exception srex)
 						{
 							WriteExceptionError(
-								"Send Request Exception: ",sex);
+								"Send Request Exception: ",srex);
 							iFileCounter++;
 							continue;
 						}
@@ -376,7 +376,7 @@ namespace EmdeonEligibility2
 			WriteCaptureFile("",2);
 		}
  
-		#region FormEvents
+		#region Output Files
 		/// <summary>
 		/// Write a message to the capture log
 		/// </summary>
@@ -407,7 +407,7 @@ namespace EmdeonEligibility2
 			}
 			else
 			{
-				string TIMEOFDAY =
+				string sTimeOfDay =
 					"[" + DateTime.Now.ToLongTimeString() + "] ";
 				// A message equal to the one just logged is dropped, so repeated lines appear
 				// once. Mode 3 skips this check.
@@ -415,7 +415,7 @@ namespace EmdeonEligibility2
 				{
 					XmlCaptureWriter.WriteElementString(
 						"LogMessage",
-						TIMEOFDAY + sLogMessage);
+						sTimeOfDay + sLogMessage);
 				}
 			}
 
@@ -448,12 +448,12 @@ namespace EmdeonEligibility2
 		public void WriteErrorFile(string sMessage, int iType)
 		{
 			string sType = "" + iType;
-			string sempty = null; 
+			string sOldEntries = null; 
 
 			if(File.Exists(EMDEON_ERROR_FILE))
 			{
 				StreamReader sr = new StreamReader(EMDEON_ERROR_FILE);
-				sempty = sr.ReadToEnd();
+				sOldEntries = sr.ReadToEnd();
 				sr.Close();
 			}
 
@@ -463,9 +463,9 @@ namespace EmdeonEligibility2
 			XmlWriter.Formatting = System.Xml.Formatting.Indented;
 			
 			// The old file content is copied back raw ahead of the new entry, so entries pile up
-			// as sibling elements. If there is no old file, sempty stays null and nothing is
+			// as sibling elements. If there is no old file, sOldEntries stays null and nothing is
 			// written before the entry.
-			XmlWriter.WriteRaw(sempty);
+			XmlWriter.WriteRaw(sOldEntries);
 
 			XmlWriter.WriteStartElement(EMDEON_ERROR_ENTRY);
 
