@@ -210,7 +210,6 @@ namespace EmdeonEligibility2
 
 						// Base64 convert file to be sent
 						byte[] ByteRequest = null;
-						UnicodeEncoding ue = new UnicodeEncoding();
 						ByteRequest = System.Text.Encoding.UTF8.GetBytes(sRequest);
 						// The request is sent as base64 of its UTF-8 bytes. For example, "ISA"
 						// becomes "SVNB".
@@ -239,12 +238,12 @@ namespace EmdeonEligibility2
 								WriteCaptureFile(
 									"Sending Realtime Request, Send File #" 
 									+ Convert.ToString(iFileCounter+1) 
-									+ ", for Account " + Convert.ToString(AccountNumber), 0);
+									+ ", for Account " + AccountNumber, 0);
 
 								WriteActivityFile(
 									"Sending Realtime Request, Send File #" 
 									+ Convert.ToString(iFileCounter+1) 
-									+ ", for Account " + Convert.ToString(AccountNumber));
+									+ ", for Account " + AccountNumber);
 							}
 							else
 							{
@@ -519,10 +518,7 @@ namespace EmdeonEligibility2
 				{
 					// The first queued file is only logged here. A FileName tag in the script
 					// overrides it, and the send loop resets the name for each file.
-					FileInfo fiLast =
-						fiFiles.GetValue(0) as System.IO.FileInfo;
-
-					sUploadFile  = fiLast.FullName;
+					sUploadFile  = fiFiles[0].FullName;
 					sUploadFilename = sUploadFile;
 
 					WriteCaptureFile(
@@ -612,7 +608,7 @@ namespace EmdeonEligibility2
 		static void Main() 
 		{
 			// The whole run takes place inside the constructor.
-			EmdeonEligibility app = new EmdeonEligibility();
+			new EmdeonEligibility();
 			WriteDoneFile();
 		}
 
